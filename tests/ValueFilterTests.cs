@@ -23,17 +23,23 @@ namespace MultOptionDataFilter.Tests
             Assert.False(new ValueFilter<string>("Inner.Name", FilterType.Equals, "Other").IsSatisfiedBy(Item));
         }
 
-        [Theory]
-        [InlineData(FilterType.HigherOrEqualsThan, 5, true)]
-        [InlineData(FilterType.HigherThan, 5, false)]
-        [InlineData(FilterType.LowerOrEqualsThan, 5, true)]
-        [InlineData(FilterType.LowerThan, 6, true)]
-        [InlineData(FilterType.LowerThan, 5, false)]
-        [InlineData(FilterType.NotEquals, 5, false)]
-        [InlineData(FilterType.IsNull, 5, false)]
-        public void ComparesByFilterType(FilterType filterType, int reference, bool expected)
+        // Mono can't decode InlineData of this assembly's enums once the assembly carries WPF's
+        // ThemeInfo, so the cases are listed here rather than as theory data.
+        [Fact]
+        public void ComparesByFilterType()
         {
-            Assert.Equal(expected, new ValueFilter<int>("Number", filterType, reference).IsSatisfiedBy(Item));
+            Assert.True(Number(FilterType.HigherOrEqualsThan, 5));
+            Assert.False(Number(FilterType.HigherThan, 5));
+            Assert.True(Number(FilterType.LowerOrEqualsThan, 5));
+            Assert.True(Number(FilterType.LowerThan, 6));
+            Assert.False(Number(FilterType.LowerThan, 5));
+            Assert.False(Number(FilterType.NotEquals, 5));
+            Assert.False(Number(FilterType.IsNull, 5));
+        }
+
+        private static bool Number(FilterType filterType, int reference)
+        {
+            return new ValueFilter<int>("Number", filterType, reference).IsSatisfiedBy(Item);
         }
 
         [Fact]
@@ -76,18 +82,21 @@ namespace MultOptionDataFilter.Tests
             Assert.True(filter.IsSatisfiedBy(Item));
         }
 
-        [Theory]
-        [InlineData(FilterType.Contains, "car", true)]
-        [InlineData(FilterType.Contains, "Car", false)]
-        [InlineData(FilterType.Contains, "car red", true)]
-        [InlineData(FilterType.Contains, "car blue", false)]
-        [InlineData(FilterType.StarsWith, "red", true)]
-        [InlineData(FilterType.EndsWith, "red", false)]
-        [InlineData(FilterType.Equals, "red car", true)]
-        public void StringFilterMatchesTextOrdinallyAndWordByWord(FilterType filterType, string reference, bool expected)
+        [Fact]
+        public void StringFilterMatchesTextOrdinallyAndWordByWord()
         {
-            var filter = new StringFilter("Name", filterType, reference) { SplitinWords = true };
-            Assert.Equal(expected, filter.IsSatisfiedBy(Item));
+            Assert.True(Name(FilterType.Contains, "car"));
+            Assert.False(Name(FilterType.Contains, "Car"));
+            Assert.True(Name(FilterType.Contains, "car red"));
+            Assert.False(Name(FilterType.Contains, "car blue"));
+            Assert.True(Name(FilterType.StarsWith, "red"));
+            Assert.False(Name(FilterType.EndsWith, "red"));
+            Assert.True(Name(FilterType.Equals, "red car"));
+        }
+
+        private static bool Name(FilterType filterType, string reference)
+        {
+            return new StringFilter("Name", filterType, reference) { SplitinWords = true }.IsSatisfiedBy(Item);
         }
 
         [Fact]
