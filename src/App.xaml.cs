@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace MultOptionDataFilter
+{
+    /// <summary>
+    /// Starts the program with MainWindow (StartupUri in App.xaml).
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}
