@@ -4,8 +4,8 @@ using Telerik.Windows.Data;
 namespace MultOptionDataFilter.ViewModel
 {
     /// <summary>
-    /// Keeps one dirty value per descriptor: the value an editor stored on it and has not yet
-    /// turned into a filter. The table holds the descriptors weakly, so it keeps none alive.
+    /// Keeps one dirty value per descriptor: the value an editor stored on it last. The table
+    /// holds the descriptors weakly, so it keeps none alive.
     /// </summary>
     public static class FilterDescriptorExtensions
     {
