@@ -68,7 +68,7 @@ namespace MultOptionDataFilter.Tests
             Assert.Equal(new[] { true, false, false, false }, changes.ConvertAll(e => e.IsActiveChanged));
             Assert.Equal("car", changes[1].OldValue);
             Assert.Same(filter, changes[1].Filter);
-            Assert.Equal(new[] { "ReferenceValue" }, notified);
+            Assert.Equal(new[] { "ReferenceValue", "ReferenceValue" }, notified);
         }
 
         [Fact]

@@ -138,11 +138,16 @@ namespace MultOptionDataFilter.Controls
 
             FilterChangedCommand = filterSource.MultiOptionFilterChangedCommand;
             Source = filterSource.Source;
-            // Any change to the bound collection rebuilds the whole option list, which also clears
-            // every check mark.
+            // Any change to the bound collection rebuilds the option list as loading does, so the
+            // stored check marks come back with their handlers. The weak handler is replaced, not
+            // added again, when the template is reapplied, and it does not keep the control alive.
             if (Source is INotifyCollectionChanged)
-                (Source as INotifyCollectionChanged).CollectionChanged += (s, e) => LoadOptions();
+            {
+                CollectionChangedEventManager.RemoveHandler(Source as INotifyCollectionChanged, OnSourceCollectionChanged);
+                CollectionChangedEventManager.AddHandler(Source as INotifyCollectionChanged, OnSourceCollectionChanged);
+            }
 
+            Loaded -= OnLoaded;
             Loaded += OnLoaded;
 
             _selectUnselectAll = GetTemplateChild(PART_SELECT_UNSELECT_ALL_BUTTON) as RadButton;
@@ -163,6 +168,13 @@ namespace MultOptionDataFilter.Controls
 
             UpdateFilter();
             _togglingSelection = false;
+        }
+
+        private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            // Before the control has loaded, LoadOptions would do nothing either.
+            if (_simpleFilterViewModel != null)
+                OnLoaded(this, null);
         }
 
         private static void OnSourceChanged(DependencyObject owner, DependencyPropertyChangedEventArgs e)
@@ -296,6 +308,9 @@ namespace MultOptionDataFilter.Controls
                     string displayValue = displayAttribute != null && displayAttribute.Length > 0 ? (displayAttribute[0] as DisplayAttribute).GetShortName() : field.Name;
 
                     var enumValue = Enum.Parse(this._simpleFilterViewModel.MemberType, field.Name, false);
+                    // Fields that share a value give one option, under the first field's name.
+                    if (this._currentOptions.ContainsKey(enumValue))
+                        continue;
                     this._currentOptions.Add(enumValue, 1);
                     this.OptionsView.Add(new FilterOptionSelecteable(enumValue, false, displayValue));
                 }

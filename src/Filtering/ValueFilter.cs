@@ -65,7 +65,6 @@ namespace MultOptionDataFilter.Filtering
             set
             {
                 // Null is compared here without calling Equals, so a null value does not throw.
-                // Only the non-null branch raises PropertyChanged.
                 if (IsNullableAndNull(value))
                 {
                     if (!IsNullableAndNull(_referenceValue))
@@ -73,6 +72,8 @@ namespace MultOptionDataFilter.Filtering
                         T oldValue = _referenceValue;
                         _referenceValue = value;
                         OnFilterPropertyChanged("ReferenceValue", oldValue, _referenceValue);
+
+                        OnPropertyChanged("ReferenceValue");
                     }
                 }
                 else
