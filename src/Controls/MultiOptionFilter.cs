@@ -132,9 +132,8 @@ namespace MultOptionDataFilter.Controls
             base.OnApplyTemplate();
 
             // Assumes the control sits inside a RadDataFilter whose DataContext implements
-            // IMultiOptionFilterSource; otherwise the cast or the following dereference throws.
-            var grid = (FrameworkElement)TreeHelper.FindAncestor<RadDataFilter>(this);
-            var filterSource = grid.DataContext as IMultiOptionFilterSource;
+            // IMultiOptionFilterSource; otherwise a null is dereferenced and this throws.
+            var filterSource = TreeHelper.FindAncestor<RadDataFilter>(this).DataContext as IMultiOptionFilterSource;
 
             FilterChangedCommand = filterSource.MultiOptionFilterChangedCommand;
             Source = filterSource.Source;
@@ -162,9 +161,9 @@ namespace MultOptionDataFilter.Controls
             _togglingSelection = true;
             // True when nothing is checked, so the button checks all; if even one option is
             // checked, it unchecks all.
-            var unselectingState = OptionsView.Where(x => x.IsChecked).Select(x => x).FirstOrDefault() == null;
+            var checkAll = OptionsView.Where(x => x.IsChecked).FirstOrDefault() == null;
             foreach (var o in OptionsView)
-                o.IsChecked = unselectingState;
+                o.IsChecked = checkAll;
 
             UpdateFilter();
             _togglingSelection = false;
@@ -202,11 +201,11 @@ namespace MultOptionDataFilter.Controls
                 _simpleFilterViewModel = this.DataContext as SimpleFilterViewModel;
 
             object dirtyValue;
-            System.Collections.Generic.List<FilterOptionSelecteable> dvalue = null;
+            System.Collections.Generic.List<FilterOptionSelecteable> storedOptions = null;
             // A dirty value holds the options checked in an earlier session of this editor; they
             // are restored after the rebuild.
             if (_simpleFilterViewModel.Descriptor.TryGetDirtyValue(out dirtyValue))
-                dvalue = dirtyValue as System.Collections.Generic.List<FilterOptionSelecteable>;
+                storedOptions = dirtyValue as System.Collections.Generic.List<FilterOptionSelecteable>;
 
             LoadOptions();
 
@@ -216,8 +215,8 @@ namespace MultOptionDataFilter.Controls
                 // does not push the same value back as a new filter change.
                 item.IsCheckedChanged -= OptionCheckedChanged;
             }
-            if (dvalue != null)
-                foreach (var option in dvalue)
+            if (storedOptions != null)
+                foreach (var option in storedOptions)
                     if (option.IsChecked)
                     {
                         // Matches by Equals on Value, because the stored options are copies and
