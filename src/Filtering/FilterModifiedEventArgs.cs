@@ -7,11 +7,11 @@ namespace MultOptionDataFilter.Filtering
     /// </summary>
     public class FilterModifiedEventArgs : EventArgs
     {
-        public FilterModifiedEventArgs(IFilter filter, bool isActiveChanged, string properyName, object oldValue, object newValue)
+        public FilterModifiedEventArgs(IFilter filter, bool isActiveChanged, string propertyName, object oldValue, object newValue)
         {
             Filter = filter;
             IsActiveChanged = isActiveChanged;
-            PropertyName = properyName;
+            PropertyName = propertyName;
             OldValue = oldValue;
             NewValue = newValue;
         }
