@@ -70,7 +70,7 @@ namespace MultOptionDataFilter.Controls
 
         public MultiSelectionFilter()
         {
-            // Without this key Silverlight finds no default template and the control renders
+            // Without this key WPF finds no default template and the control renders
             // nothing.
             DefaultStyleKey = typeof (MultiSelectionFilter);
         }
